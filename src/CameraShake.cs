@@ -51,10 +51,10 @@ public class CameraShake : MonoBehaviour {
 			float noise2 = heightScale * Mathf.PerlinNoise(0f, Time.time * xScale);
 			Camera.main.transform.position = new Vector3(cameraStartPosition.x + noise2, cameraStartPosition.y + noise, Camera.main.transform.position.z);
 				
-			// Nothing resets CulminationTime or shakeDirection, so this block and OnCulmination
-			// repeat every frame once it goes negative.
+			// The shake stops when it culminates, so this block and OnCulmination run once.
 			if (CulminationTime < 0)
 			{
+				shakeDirection = 0;
 				// chicken must have at least as many entries as scarryPeople; they are paired by
 				// index.
 				for (int n=0;n <scarryPeople.Count;n++)

@@ -57,8 +57,7 @@ public class ChickenAI : MonoBehaviour
 				target = food.transform.position;
 				target.x += Random.Range(-0.2f,0.2f);
 				target.y += Random.Range(-0.2f,0.2f);
-				// The chicken leaves Eating only when this food raises OnFoodDestroy. Food removed
-				// by attack or action raises no event.
+				// The chicken leaves Eating only when this food raises OnFoodDestroy.
 				food.GetComponent<Food>().OnFoodDestroy+=this.FoodEaten;
 				float dist = (((Vector2)food.transform.position) - ((Vector2)transform.position)).magnitude;
 				// Travel time is distance over speed, for example 3 units at speed 1 gives 3 s. It

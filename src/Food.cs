@@ -24,19 +24,23 @@ public class Food : MonoBehaviour, IAttackable,  IActionable
 		ttl -= Time.deltaTime;
 		if (ttl <= 0)
 		{
-			// Listeners are told only on expiry. Destroy by attack or by action skips
-			// OnFoodDestroy, so spawners waiting for it stay blocked.
-			if (OnFoodDestroy != null)
-			{
-				OnFoodDestroy();
-			}
-			Destroy(this.gameObject);
+			this.Remove();
 		}
+	}
+	
+	// However the food goes, its listeners are told.
+	private void Remove()
+	{
+		if (OnFoodDestroy != null)
+		{
+			OnFoodDestroy();
+		}
+		Destroy(this.gameObject);
 	}
 	
 	public void OnAttack()
 	{
-		Destroy(this.gameObject);
+		this.Remove();
 	}
 	
 	public void OnAction()
@@ -45,7 +49,7 @@ public class Food : MonoBehaviour, IAttackable,  IActionable
 		DisplayCount();
 		if (tryCount <= 0)
 		{
-			Destroy(this.gameObject);
+			this.Remove();
 		}
 	}
 	

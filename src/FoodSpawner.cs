@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One food item per ready cycle; the spawner frees up when the item expires.
+/// One food item per ready cycle; the spawner frees up when the item goes.
 /// </summary>
 public class FoodSpawner : Spawner
 {

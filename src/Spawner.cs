@@ -26,6 +26,7 @@ public abstract class Spawner : MonoBehaviour {
             if(currentSpawnTime < 0)
             {
                 Spawn();
+                isReady = false;
 
                 currentSpawnTime = Random.RandomRange(minSpawnTime, maxSpawnTime);
             }

@@ -90,4 +90,64 @@ public class RuleTests : GameTest
 		Assert.True(menu.replayImage.enabled);
 		Assert.False(menu.nextImage.enabled || menu.nextText.enabled);
 	}
+
+	[Fact]
+	public void Spawners_WaitWhileASpawnedCageIsThere()
+	{
+		Engine.Load("game_scene");
+		Find<CageSpawner>().minSpawnTime = 1;
+		Find<FoodSpawner>().minSpawnTime = 2;
+		Run(40);
+		Cage cage = Find<Cage>();
+		Run(150);
+		Assert.Null(Find<Food>());
+		cage.OnAttack();
+		Run(40);
+		Assert.NotNull(Find<Food>());
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void Food_HitOrEatenLetsSpawningGoOnAndSendsItsChickenBackToSleep(bool eaten)
+	{
+		Engine.Load("game_scene");
+		Find<FoodSpawner>().minSpawnTime = 0;
+		Run(1);
+		Food food = Find<Food>();
+		ChickenAI chicken = All<ChickenAI>()[0];
+		chicken.foodEatChance = 1;
+		Run(1);
+		Assert.Equal(ChickenAI.States.FollowingFood, chicken.state);
+		Assert.False(Spawner.isReady);
+		for (int n = 0; n < (eaten ? 3 : 1); n++)
+		{
+			if (eaten)
+			{
+				food.OnAction();
+			}
+			else
+			{
+				food.OnAttack();
+			}
+		}
+		Run(1);
+		Assert.True(food == null);
+		Assert.True(Spawner.isReady);
+		Assert.NotEqual(ChickenAI.States.FollowingFood, chicken.state);
+	}
+
+	[Fact]
+	public void Intro_CulminatesOnceAndTheFaderFlashesThenFadesOut()
+	{
+		Engine.Load("cut_scene");
+		int culminations = 0;
+		CameraShake.OnCulmination += () => culminations++;
+		SpriteRenderer fader = Find<SpriteFader>().GetComponent<SpriteRenderer>();
+		Run(200);
+		Assert.True(fader.color.a > 0.5f);
+		Run(100);
+		Assert.Equal(1, culminations);
+		Assert.True(fader.color.a <= 0);
+	}
 }
