@@ -36,7 +36,7 @@ public static class Host
 	{
 		Dictionary<string, float> held = new Dictionary<string, float>();
 		string clicked = null;
-		foreach (string token in tokens.Where(t => t != "show" && !int.TryParse(t, out int n)))
+		foreach (string token in tokens.Where(t => t != "show" && !int.TryParse(t, out _)))
 		{
 			if (token.StartsWith("click:"))
 			{
