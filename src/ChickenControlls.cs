@@ -12,8 +12,8 @@ public class ChickenControlls : Controlls
 	
 	protected override void DoAction ()
 	{
-		// Facing is taken as positive only when scale.x is above 1, not above 0.
-		float direction = transform.localScale.x > 1 ? 1 : -1;
+		// A positive scale.x faces left, as Controlls turns the chicken.
+		float direction = transform.localScale.x > 0 ? -1 : 1;
 		// Every actionable hit along the ray is triggered, not just the nearest one.
 		RaycastHit2D[] colliders = Physics2D.RaycastAll(transform.position,new Vector2(direction, 0),hitRange,hitMask);
 		Debug.DrawLine(transform.position,new Vector2(Mathf.Abs(transform.position.x) * direction * hitRange,transform.position.y),Color.red);

@@ -159,6 +159,7 @@ public class SceneManager : MonoBehaviour {
             {
                 playerChicken = Instantiate(playerChickenPrefab, pos, Quaternion.identity) as GameObject;
                 playerChicken.transform.parent = chickenParent;
+                Character.OnCharacterDie -= CharacterDied;
                 Character.OnCharacterDie += CharacterDied;
             }
             else
@@ -208,6 +209,10 @@ public class SceneManager : MonoBehaviour {
     public void OnDisable()
     {
         Score.OnEndGame -= EndGame;
+    }
+    public void OnDestroy()
+    {
+        Character.OnCharacterDie -= CharacterDied;
     }
     private void EndGame(int score)
     {

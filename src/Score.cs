@@ -23,6 +23,7 @@ public class Score : MonoBehaviour
     {
         Character.OnCharacterDie += DecrementScore;
         score = maxScore;
+        chickenScoreVal = score;
     }
     public void OnDisable()
     {

@@ -15,6 +15,8 @@ public abstract class Spawner : MonoBehaviour {
     protected abstract void Spawn();
 
 	void Start () {
+        // A new scene has nothing spawned, whatever the last one left.
+        isReady = true;
         currentSpawnTime = minSpawnTime;
     }
 	

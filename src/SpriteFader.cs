@@ -54,10 +54,14 @@ public class SpriteFader : MonoBehaviour
             StartCoroutine(Fading(true));
         }
 
-        // Never unsubscribed, so the static event keeps a reference to this fader after it is
-        // destroyed.
+        // Unsubscribed in OnDestroy, so the static event never calls a destroyed fader.
         CameraShake.OnCulmination += StartFading;
 	}
+
+    private void OnDestroy()
+    {
+        CameraShake.OnCulmination -= StartFading;
+    }
 
     private void StartFading()
     {

@@ -148,6 +148,12 @@ public class JobTests : GameTest
 		Assert.True(food);
 		Press("Action_Chicken");
 		Assert.True(food == null);
+
+		Run(3, "Horizontal_Chicken");
+		Food right = Food(player.transform.position.x + 0.6f, 0);
+		Run(1);
+		Press("Action_Chicken");
+		Assert.Equal("2", right.countText.text);
 	}
 
 	[Fact]

@@ -92,7 +92,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void Spawners_WaitWhileASpawnedCageIsThere()
+	public void Spawners_WaitWhileASpawnedCageIsThereAndStartAgainWithTheScene()
 	{
 		Engine.Load("game_scene");
 		Find<CageSpawner>().minSpawnTime = 1;
@@ -102,6 +102,11 @@ public class RuleTests : GameTest
 		Run(150);
 		Assert.Null(Find<Food>());
 		cage.OnAttack();
+		Run(40);
+		Assert.NotNull(Find<Food>());
+
+		Engine.Load("game_scene");
+		Find<FoodSpawner>().minSpawnTime = 1;
 		Run(40);
 		Assert.NotNull(Find<Food>());
 	}
@@ -149,5 +154,7 @@ public class RuleTests : GameTest
 		Run(100);
 		Assert.Equal(1, culminations);
 		Assert.True(fader.color.a <= 0);
+		Engine.Load("menu");
+		Assert.DoesNotContain(CameraShake.OnCulmination.GetInvocationList(), d => d.Target is SpriteFader);
 	}
 }
