@@ -41,16 +41,12 @@ public class SceneManager : MonoBehaviour {
 
         if (isSmallest)
         {
-            float v1 = ys[0].y;
-            float v2 = xs[0].x;
-            return new Vector2(v2, v1);
+            return new Vector2(xs[0].x, ys[0].y);
         }
         else
         {
             // Requires at least one point; an empty collider would throw here.
-            float v1 = ys[points.Count - 1].y;
-            float v2 = xs[points.Count - 1].x;
-            return new Vector2(v2, v1);
+            return new Vector2(xs[points.Count - 1].x, ys[points.Count - 1].y);
         }
     }
     /// <summary>
