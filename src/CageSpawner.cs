@@ -17,8 +17,8 @@ public class CageSpawner : Spawner
 		Cage cageScript = cage.GetComponent<Cage>();
 		// Fall time is distance over speed, for example 4.5 − 0.5 = 4 at speed 5 gives toReady 0.8
 		// s.
-		float dt =Mathf.Abs(4.5f-pos.y);
-		cageScript.toReady = dt/cageFallSpeed;
+		float fallDistance =Mathf.Abs(4.5f-pos.y);
+		cageScript.toReady = fallDistance/cageFallSpeed;
 		cageScript.fallSpeed = cageFallSpeed;
 		cageScript.chickenParent = cageChickenParent;
 		// The spawner becomes ready again only after this cage is removed.

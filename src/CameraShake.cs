@@ -47,9 +47,9 @@ public class CameraShake : MonoBehaviour {
 			xScale += Time.deltaTime * deltaShakeSpeed * shakeDirection;
 			// Sampling separate noise axes keeps the x and y offsets uncorrelated. Offsets are in
 			// 0..heightScale, so the camera shifts only up and right.
-			float noise = heightScale * Mathf.PerlinNoise(Time.time * xScale, 0f);
-			float noise2 = heightScale * Mathf.PerlinNoise(0f, Time.time * xScale);
-			Camera.main.transform.position = new Vector3(cameraStartPosition.x + noise2, cameraStartPosition.y + noise, Camera.main.transform.position.z);
+			float yNoise = heightScale * Mathf.PerlinNoise(Time.time * xScale, 0f);
+			float xNoise = heightScale * Mathf.PerlinNoise(0f, Time.time * xScale);
+			Camera.main.transform.position = new Vector3(cameraStartPosition.x + xNoise, cameraStartPosition.y + yNoise, Camera.main.transform.position.z);
 				
 			// The shake stops when it culminates, so this block and OnCulmination run once.
 			if (CulminationTime < 0)
