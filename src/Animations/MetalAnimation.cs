@@ -8,8 +8,8 @@ namespace Animations
 /// </summary>
 public class MetalAnimation : MonoBehaviour 
 {
-	public delegate void OnPowerEndEven();
-	public OnPowerEndEven OnPowerEndHandler;
+	public delegate void OnPowerEndEvent();
+	public OnPowerEndEvent OnPowerEndHandler;
 	
 	public delegate void OnAttackEndEvent();
 	public OnAttackEndEvent OnAttackEndHandler;
